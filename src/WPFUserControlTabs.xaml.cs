@@ -214,6 +214,20 @@ namespace WordAddinTabs
             }
         }
 
+        /// <summary>
+        /// Brings every document's tab up to date, for documents renamed before the bar was loaded.
+        /// </summary>
+        private void CheckTabPage()
+        {
+            foreach (TabItem ti in this.WPFTabControl.Items)
+            {
+                if (ti.Tag != null)
+                {
+                    CheckDocSameTab((Document)(ti.Tag), ti);
+                }
+            }
+        }
+
         private void Close_Doc(Document doc)
         {
             // Type.Missing for SaveChanges, OriginalFormat and RouteDocument leaves all three to
