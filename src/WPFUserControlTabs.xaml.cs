@@ -276,7 +276,8 @@ namespace WordAddinTabs
                 for (i = this.WPFTabControl.Items.Count - 1; i >= 0; i--)
                 {
                     TabItem ati = this.WPFTabControl.Items[i] as TabItem;
-                    Close_Doc((Document)(ati.Tag));
+                    if (ati.Tag != null)
+                        Close_Doc((Document)(ati.Tag));
                     if (ati == ti)
                         break;
                 }   
@@ -297,7 +298,8 @@ namespace WordAddinTabs
                 for (i = this.WPFTabControl.Items.Count - 1; i >= 0; i--)
                 {
                     TabItem ti = this.WPFTabControl.Items[i] as TabItem;
-                    Close_Doc((Document)(ti.Tag));
+                    if (ti.Tag != null)
+                        Close_Doc((Document)(ti.Tag));
                 }                
             }
             catch
@@ -427,6 +429,8 @@ namespace WordAddinTabs
             System.Drawing.Bitmap bmp = ico.ToBitmap();
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            bmp.Dispose();
+            ico.Dispose();
             // Save leaves the position at the end; the decoder must start reading from the
             // beginning.
             ms.Seek(0, System.IO.SeekOrigin.Begin);
@@ -443,6 +447,8 @@ namespace WordAddinTabs
             System.Drawing.Bitmap bmp = ico.ToBitmap();
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            bmp.Dispose();
+            ico.Dispose();
 
             System.Windows.Media.Imaging.BitmapImage bimg = new System.Windows.Media.Imaging.BitmapImage();
             bimg.BeginInit();
