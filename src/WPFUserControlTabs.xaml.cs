@@ -82,7 +82,7 @@ namespace WordAddinTabs
         /// close image at 2; a count above 2 means the close image is present. Tabs without a Tag,
         /// such as the new-document tab, are skipped.
         /// </summary>
-        private void AddClosImgByTabSelected()
+        private void AddCloseImgByTabSelected()
         {
             Image img;
             HeaderedContentControl hcc;
@@ -126,7 +126,7 @@ namespace WordAddinTabs
         }
 
         /// <summary>
-        /// Same as AddClosImgByTabSelected, but the close image follows the given document rather
+        /// Same as AddCloseImgByTabSelected, but the close image follows the given document rather
         /// than the selected tab.
         /// </summary>
         private void AddCloseImgByDocActived(Document doc)
@@ -610,7 +610,7 @@ namespace WordAddinTabs
 
         private void TabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            AddClosImgByTabSelected();
+            AddCloseImgByTabSelected();
         }
 
         private void Image_MouseEnter(object sender, MouseEventArgs e)
