@@ -421,7 +421,7 @@ namespace WordAddinTabs
         /// 获取文件默认关联的图标
         /// </summary>
         /// <param name="FileName">文件名称</param>
-        public static System.Windows.Media.Imaging.BitmapSource GetFileAssociatedIconBitmapSource1(string FileName)
+        public static System.Windows.Media.Imaging.BitmapSource GetFileAssociatedIconPngBitmapSource(string FileName)
         {
             // Get Icon from file
             System.Drawing.Icon ico = System.Drawing.Icon.ExtractAssociatedIcon(FileName);
