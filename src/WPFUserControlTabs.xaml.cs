@@ -73,8 +73,7 @@ namespace WordAddinTabs
             // cbFileInfo must be the marshalled size of the struct, hence Marshal.SizeOf rather
             // than a constant.
             SHGetFileInfo(FileName, 0, ref FileInfo, (uint)Marshal.SizeOf(FileInfo), SHGFI_ICON | SHGFI_SMALLICON);
-            System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(FileInfo.hIcon);
-            return icon;
+            return System.Drawing.Icon.FromHandle(FileInfo.hIcon);
         }
 
         /// <summary>
