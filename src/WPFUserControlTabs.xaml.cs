@@ -13,7 +13,7 @@ using Microsoft.Office.Interop.Word;
 namespace WordAddinTabs
 {
     /// <summary>
-    /// UserControl_WPFTabs.xaml 的交互逻辑
+    /// WPFUserControlTabs.xaml 的交互逻辑
     /// </summary>
     public partial class WPFUserControlTabs : UserControl
     {
